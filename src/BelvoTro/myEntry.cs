@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace BelvoTro
+{
+    class myEntry : Entry
+    {
+        public myEntry()
+        {
+        }
+    }
+}
