@@ -21,7 +21,7 @@ public class Config
         switch (ServerType)
         {
             case ServerAddressType.Production:
-                this.Server = "https://www.app-server.example";
+                this.Server = System.Environment.GetEnvironmentVariable("BELVOTRO_SERVER") ?? "https://www.app-server.example";
                 break;
             case ServerAddressType.SandBox:
                 this.Server = "https://dev-tunnel.example";

@@ -9,6 +9,8 @@ using Xfx;
 using Toast = Android.Widget.Toast;
 using System.IO;
 
+[assembly: Dependency(typeof(BelvoTro.Droid.CustomCameraService))]
+
 namespace BelvoTro.Droid
 {
 	public class CustomCameraService : ICustomCameraService

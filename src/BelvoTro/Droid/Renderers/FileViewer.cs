@@ -9,6 +9,8 @@ using Forms = Xamarin.Forms.Application;
 using Uri = Android.Net.Uri;
 using BelvoTro.Droid.Renderers;
 
+[assembly: Xamarin.Forms.Dependency(typeof(FileViewer))]
+
 namespace BelvoTro.Droid.Renderers
 {
 	public class FileViewer : IFileViewer

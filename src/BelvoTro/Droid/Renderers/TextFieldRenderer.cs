@@ -3,6 +3,8 @@ using Android.Graphics;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(BelvoTro.myEntry), typeof(BelvoTro.Droid.Renderers.TextFieldRenderer))]
+
 namespace BelvoTro.Droid.Renderers
 {
     class TextFieldRenderer : EntryRenderer

@@ -58,9 +58,9 @@ namespace BelvoTro.Helpers.HttpRequests
                 {
                     r.Response = reader.ReadToEnd();
                 }
-                response.Close();
-
                 r.StatusCode = (int)response.StatusCode;
+
+                response.Close();
             }
             catch (WebException ex)
             {

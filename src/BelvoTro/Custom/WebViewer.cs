@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace BelvoTro.Custom
+{
+	public class WebViewer : WebView
+	{
+	}
+}
