@@ -119,7 +119,6 @@ namespace Android.Content
 		public string Action { get; }
 		public Net.Uri Data { get; private set; }
 		public string Type { get; private set; }
-		public ActivityFlags Flags { get; private set; }
 		public OS.Bundle Extras { get; } = new OS.Bundle();
 
 		public Intent SetDataAndType(Net.Uri data, string type)
@@ -129,11 +128,10 @@ namespace Android.Content
 			return this;
 		}
 
-		public Intent SetFlags(ActivityFlags flags)
-		{
-			Flags = flags;
-			return this;
-		}
+		/// <summary>
+		/// The phone runs one task, so the flags change nothing.
+		/// </summary>
+		public Intent SetFlags(ActivityFlags flags) => this;
 	}
 }
 

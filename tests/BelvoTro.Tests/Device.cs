@@ -4,6 +4,7 @@ using System.Linq;
 using BelvoTro.Droid;
 using BelvoTro.Views.Login;
 using Stubs;
+using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,7 +29,7 @@ namespace BelvoTro.Tests
 			{
 				Phone.Events.Clear();
 			}
-			var previous = Phone.Top;
+			Page previous = Phone.Run(() => Phone.Top);
 			Phone.Start(typeof(MainActivity));
 			Assert.True(Phone.WaitFor(() => Phone.Top is LoginPage && Phone.Top != previous));
 		}
