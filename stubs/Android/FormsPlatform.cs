@@ -101,12 +101,13 @@ namespace Xamarin.Forms.Platform.Android
 
 	public abstract class ViewRenderer<TView, TNativeView> : IVisualElementRenderer where TView : View
 	{
+		/// <summary>
+		/// The stand-in controls need no context, so it is not kept.
+		/// </summary>
 		protected ViewRenderer(Context context)
 		{
-			Context = context;
 		}
 
-		protected Context Context { get; }
 		public TView Element { get; private set; }
 		public TNativeView Control { get; protected set; }
 
