@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using Stubs;
 
 namespace Android.App
@@ -83,19 +85,28 @@ namespace Android.Content
 	[Flags]
 	public enum ActivityFlags
 	{
+		GrantReadUriPermission = 0x1,
 		NewDocument = 0x80000,
 		NewTask = 0x10000000
 	}
 
 	public class Context
 	{
+		/// <summary>
+		/// The installed app's manifest.
+		/// </summary>
+		internal static XElement Manifest => XDocument.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Root;
+
+		public string PackageName => (string)Manifest.Attribute("package");
+
 		public Java.IO.File GetExternalFilesDir(string type)
 		{
-			return new Java.IO.File(Directory.CreateDirectory(Path.Combine(Phone.Storage, type)).FullName);
+			return new Java.IO.File(Directory.CreateDirectory(Path.Combine(Phone.Storage, type ?? "")).FullName);
 		}
 
 		/// <summary>
-		/// ACTION_VIEW opens the phone's viewer, which shows the URI and MIME type.
+		/// ACTION_VIEW opens the phone's viewer, which shows the URI and MIME type. As on Android 7 and
+		/// newer, a file URI may not leave the app, and the viewer reads a content URI only when granted.
 		/// </summary>
 		public void StartActivity(Intent intent)
 		{
@@ -103,7 +114,11 @@ namespace Android.Content
 			{
 				throw new InvalidOperationException("No activity found to handle " + intent.Action);
 			}
-			Phone.Print("view", (string)intent.Data + " " + intent.Type);
+			if (((string)intent.Data).StartsWith("file:"))
+			{
+				throw new OS.FileUriExposedException((string)intent.Data + " exposed beyond app through Intent.getData()");
+			}
+			Phone.Print("view", intent.Flags.HasFlag(ActivityFlags.GrantReadUriPermission) ? (string)intent.Data + " " + intent.Type : "Permission Denial: " + (string)intent.Data);
 		}
 	}
 
@@ -120,6 +135,7 @@ namespace Android.Content
 		public Net.Uri Data { get; private set; }
 		public string Type { get; private set; }
 		public OS.Bundle Extras { get; } = new OS.Bundle();
+		public ActivityFlags Flags { get; private set; }
 
 		public Intent SetDataAndType(Net.Uri data, string type)
 		{
@@ -129,9 +145,13 @@ namespace Android.Content
 		}
 
 		/// <summary>
-		/// The phone runs one task, so the flags change nothing.
+		/// The phone runs one task, so only the URI grant matters.
 		/// </summary>
-		public Intent SetFlags(ActivityFlags flags) => this;
+		public Intent SetFlags(ActivityFlags flags)
+		{
+			Flags = flags;
+			return this;
+		}
 	}
 }
 
@@ -156,6 +176,13 @@ namespace Android.OS
 	public static class Environment
 	{
 		public const string DirectoryDocuments = "Documents";
+	}
+
+	public class FileUriExposedException : Exception
+	{
+		public FileUriExposedException(string message) : base(message)
+		{
+		}
 	}
 
 	public static class Process
@@ -220,12 +247,10 @@ namespace Android.Net
 	{
 		private readonly string text;
 
-		private Uri(string text)
+		internal Uri(string text)
 		{
 			this.text = text;
 		}
-
-		public static Uri FromFile(Java.IO.File file) => new Uri(new System.Uri(file.Path).AbsoluteUri);
 
 		public static explicit operator string(Uri uri) => uri?.text;
 	}
@@ -327,6 +352,35 @@ namespace Android.Webkit
 			name = name.Substring(name.LastIndexOf('/') + 1);
 			int dot = name.LastIndexOf('.');
 			return dot < 0 ? "" : name.Substring(dot + 1);
+		}
+	}
+}
+
+namespace AndroidX.Core.Content
+{
+	/// <summary>
+	/// Stand-in for AndroidX.Core's FileProvider: the manifest's provider with this authority names
+	/// its paths resource, and a file under one of those folders gets a content URI.
+	/// </summary>
+	public class FileProvider
+	{
+		private static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
+
+		public static Android.Net.Uri GetUriForFile(Android.Content.Context context, string authority, Java.IO.File file)
+		{
+			XElement provider = Android.Content.Context.Manifest.Descendants("provider").FirstOrDefault(p => (string)p.Attribute(android + "authorities") == authority)
+				?? throw new ArgumentException("Couldn't find meta-data for provider with authority " + authority);
+			string paths = (string)provider.Element("meta-data").Attribute(android + "resource");
+			foreach (XElement root in XDocument.Load(Path.Combine(AppContext.BaseDirectory, paths.Substring(paths.IndexOf('/') + 1) + ".xml")).Root.Elements("external-files-path"))
+			{
+				string folder = Path.Combine(context.GetExternalFilesDir(null).Path, (string)root.Attribute("path"));
+				string relative = Path.GetRelativePath(folder, file.Path);
+				if (!relative.StartsWith(".."))
+				{
+					return new Android.Net.Uri($"content://{authority}/{root.Attribute("name").Value}/{relative}");
+				}
+			}
+			throw new ArgumentException("Failed to find configured root that contains " + file.Path);
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace BelvoTro.Tests
 			Device.StartLoggedIn();
 			string saved = Path.Combine(Phone.Storage, "Documents", "guest-rules.pdf");
 			Phone.Run(() => Phone.Link("docs/guest-rules.pdf"));
-			Assert.True(Device.Saw($"view: {new Uri(saved).AbsoluteUri} application/pdf"));
+			Assert.True(Device.Saw("view: content://com.belvotro.app.fileprovider/documents/guest-rules.pdf application/pdf"));
 			Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "docs", "guest-rules.pdf")), File.ReadAllBytes(saved));
 
 			int seen = Phone.Events.Count;

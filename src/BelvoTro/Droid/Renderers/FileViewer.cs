@@ -8,6 +8,7 @@ using Environment = Android.OS.Environment;
 using Forms = Xamarin.Forms.Application;
 using Uri = Android.Net.Uri;
 using BelvoTro.Droid.Renderers;
+using AndroidX.Core.Content;
 
 [assembly: Xamarin.Forms.Dependency(typeof(FileViewer))]
 
@@ -26,7 +27,8 @@ namespace BelvoTro.Droid.Renderers
 			{
 				Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
 				{
-					var uri = Uri.FromFile(file);
+					// A content URI: Android 7 and newer refuse a file URI handed to another app.
+					var uri = FileProvider.GetUriForFile(Android.App.Application.Context, Android.App.Application.Context.PackageName + ".fileprovider", file);
 
 					Intent intent = new Intent(Intent.ActionView);
 					// The MIME type comes from the lower-cased extension, so "Report.PDF" resolves
@@ -35,11 +37,10 @@ namespace BelvoTro.Droid.Renderers
 					intent.SetDataAndType(uri, mimeType);
 					// NewTask is needed because the activity is started from the application
 					// context, not an activity.
-					intent.SetFlags(ActivityFlags.NewDocument | ActivityFlags.NewTask);
+					intent.SetFlags(ActivityFlags.NewDocument | ActivityFlags.NewTask | ActivityFlags.GrantReadUriPermission);
 					try
 					{
-						// A missing viewer or a rejected file URI throws here, and the catch
-						// ignores it.
+						// A missing viewer throws here, and the catch ignores it.
 						Android.App.Application.Context.StartActivity(intent);
 					}
 					catch (Exception)
