@@ -192,9 +192,11 @@ public partial class MainPage : ContentPage
         {
             byte[] imgBytes =null;
 
+            using (photo)
+            using (Stream stream = photo.GetStream())
             using (MemoryStream ms = new MemoryStream())
             {
-                photo.GetStream().CopyTo(ms);
+                stream.CopyTo(ms);
                 imgBytes = ms.ToArray();
             }
 

@@ -180,7 +180,11 @@ namespace BelvoTro
             {
                 // The stream is left at its end after the copy; ToArray later still returns every
                 // byte.
-                photo.GetStream().CopyTo(photoStream);
+                using (photo)
+                using (Stream stream = photo.GetStream())
+                {
+                    stream.CopyTo(photoStream);
+                }
 
             }
 

@@ -50,12 +50,12 @@ namespace BelvoTro
         }
 
         /// <summary>
-        /// Loops for the page's lifetime, moving the line between the top border and 2.5 units
-        /// above the bottom border, one second each way.
+        /// Loops until the page closes (a scan or the back key), moving the line between the top
+        /// border and 2.5 units above the bottom border, one second each way.
         /// </summary>
         private async void animateScanLine()
         {
-            while (true)
+            while (!Exiting && bScanner.IsScanning)
             {
                 await QrScanLine.TranslateTo(QrScanLine.X, QrBorderBottom.Y - 2.5, 1000);
                 await QrScanLine.TranslateTo(QrScanLine.X, QrBorderTop.Y, 1000);
@@ -106,6 +106,9 @@ namespace BelvoTro
         private void bScanner_OnScanResult(ZXing.Result result)
         {
             if (Exiting) return;
+            // Set at once so later results return above, and before the pop so OnDisappearing knows
+            // this close came from a scan and opens the guest page.
+            Exiting = true;
 
             //add beep sound
             var player = CrossSimpleAudioPlayer.Current;
@@ -116,10 +119,6 @@ namespace BelvoTro
 
             Device.BeginInvokeOnMainThread(async () =>
             {
-                // Set before the pop so OnDisappearing knows this close came from a scan and opens
-                // the guest page.
-                Exiting = true;
-
                 await Navigation.PopModalAsync();
 
             });

@@ -34,8 +34,8 @@ namespace Stubs
 		public static bool HasCamera = true;
 		public static string Camera { get; private set; }
 		public static int Loading;
+		public static bool Paused { get; private set; }
 		public static event Action CameraChanged;
-		public static event Action Paused;
 
 		static Phone()
 		{
@@ -265,15 +265,20 @@ namespace Stubs
 		}
 
 		/// <summary>
-		/// Pausing releases the camera, as a phone does.
+		/// Pausing releases the camera, as a phone does; resuming gives it back.
 		/// </summary>
 		public static void Pause()
 		{
-			Paused?.Invoke();
+			Paused = true;
 			activity.Pause();
 		}
 
-		public static void Resume() => activity.Resume();
+		public static void Resume()
+		{
+			Paused = false;
+			activity.Resume();
+			CameraChanged?.Invoke();
+		}
 
 		private class MainContext : SynchronizationContext
 		{

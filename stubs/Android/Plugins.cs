@@ -78,9 +78,9 @@ namespace Plugin.Media.Abstractions
 		public CameraDevice DefaultCamera { get; set; }
 	}
 
-	public class MediaFile
+	public class MediaFile : IDisposable
 	{
-		private readonly byte[] picture;
+		private byte[] picture;
 
 		internal MediaFile(byte[] picture)
 		{
@@ -88,6 +88,8 @@ namespace Plugin.Media.Abstractions
 		}
 
 		public Stream GetStream() => new MemoryStream(picture, false);
+
+		public void Dispose() => picture = null;
 	}
 }
 

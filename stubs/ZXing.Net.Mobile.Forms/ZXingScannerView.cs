@@ -1,5 +1,6 @@
 // Stand-in for ZXing.Net.Mobile.Forms' scanner view: while scanning, it decodes the picture that the
-// stand-in phone's camera sees (a binary PGM) with the real ZXing.Net, off the main thread.
+// stand-in phone's camera sees (a binary PGM) with the real ZXing.Net, off the main thread, one picture
+// at a time; while the phone is paused the camera is released.
 using System;
 using System.IO;
 using System.Text;
@@ -11,6 +12,7 @@ namespace ZXing.Net.Mobile.Forms
 {
 	public class ZXingScannerView : View
 	{
+		private readonly object camera = new object();
 		private bool isScanning;
 
 		public delegate void ScanResultDelegate(Result result);
@@ -20,7 +22,6 @@ namespace ZXing.Net.Mobile.Forms
 		public ZXingScannerView()
 		{
 			Phone.CameraChanged += Scan;
-			Phone.Paused += () => IsScanning = false;
 		}
 
 		public bool IsScanning
@@ -42,17 +43,20 @@ namespace ZXing.Net.Mobile.Forms
 		private void Scan()
 		{
 			string picture = Phone.Camera;
-			if (!isScanning || picture == null)
+			if (!isScanning || picture == null || Phone.Paused)
 			{
 				return;
 			}
 			Task.Run(() =>
 			{
-				Result result = new BarcodeReaderGeneric().Decode(ReadPgm(picture));
-				if (result != null && isScanning)
+				lock (camera)
 				{
-					Result = result;
-					OnScanResult?.Invoke(result);
+					Result result = new BarcodeReaderGeneric().Decode(ReadPgm(picture));
+					if (result != null && isScanning)
+					{
+						Result = result;
+						OnScanResult?.Invoke(result);
+					}
 				}
 			});
 		}
