@@ -92,10 +92,12 @@ namespace Android.Content
 
 	public class Context
 	{
+		private static XElement manifest;
+
 		/// <summary>
-		/// The installed app's manifest.
+		/// The installed app's manifest, read once.
 		/// </summary>
-		internal static XElement Manifest => XDocument.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Root;
+		internal static XElement Manifest => manifest ??= XDocument.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Root;
 
 		public string PackageName => (string)Manifest.Attribute("package");
 
@@ -114,11 +116,12 @@ namespace Android.Content
 			{
 				throw new InvalidOperationException("No activity found to handle " + intent.Action);
 			}
-			if (((string)intent.Data).StartsWith("file:"))
+			string data = (string)intent.Data;
+			if (data.StartsWith("file:"))
 			{
-				throw new OS.FileUriExposedException((string)intent.Data + " exposed beyond app through Intent.getData()");
+				throw new OS.FileUriExposedException(data + " exposed beyond app through Intent.getData()");
 			}
-			Phone.Print("view", intent.Flags.HasFlag(ActivityFlags.GrantReadUriPermission) ? (string)intent.Data + " " + intent.Type : "Permission Denial: " + (string)intent.Data);
+			Phone.Print("view", intent.Flags.HasFlag(ActivityFlags.GrantReadUriPermission) ? data + " " + intent.Type : "Permission Denial: " + data);
 		}
 	}
 
