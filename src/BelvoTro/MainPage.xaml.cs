@@ -30,18 +30,18 @@ public partial class MainPage : ContentPage
     {
         InitializeComponent();
 
-        wvZalreZa.HeightRequest = Application.Current.MainPage.Height;
-        wvZalreZa.Source = $"{cfg.Server}/app_auth.aspx?cr=" + Base64Credentials;
+        wvMain.HeightRequest = Application.Current.MainPage.Height;
+        wvMain.Source = $"{cfg.Server}/app_auth.aspx?cr=" + Base64Credentials;
 
-		DevHelper.WriteLog($"Source URL {wvZalreZa.Source}");
+		DevHelper.WriteLog($"Source URL {wvMain.Source}");
 
-        wvZalreZa.Navigated += OnNavigated;
-        wvZalreZa.Navigating += OnNavigating;
+        wvMain.Navigated += OnNavigated;
+        wvMain.Navigating += OnNavigating;
 		
 		ToggleLoader();
 
         // Create message
-        message = new Messages(wvZalreZa);
+        message = new Messages(wvMain);
     }
 
 	void OnNavigated(object sender, WebNavigatedEventArgs e)
@@ -55,7 +55,7 @@ public partial class MainPage : ContentPage
 		if (e.Result == WebNavigationResult.Timeout)
         {
 			// hide webview to avoid leave default msgbox on screen
-			wvZalreZa.IsVisible = false;
+			wvMain.IsVisible = false;
 			// hide loader
 			ToggleLoader();
 
@@ -67,14 +67,14 @@ public partial class MainPage : ContentPage
 		// token errors ( currently all of them )
 		if (e.Result == WebNavigationResult.Cancel || e.Result == WebNavigationResult.Failure)
 		{
-			wvZalreZa.IsVisible = false;
+			wvMain.IsVisible = false;
 			// send user to login screen
 			Application.Current.MainPage = new LoginPage();
 		}
 
 		if (currentURL.Contains("login"))
 		{
-			wvZalreZa.IsVisible = false;
+			wvMain.IsVisible = false;
 			// redirect user to login view
 			Application.Current.MainPage = new LoginPage();
 		}
@@ -111,7 +111,7 @@ public partial class MainPage : ContentPage
 
 			if (! Busy ) {
 				Busy = true;
-				await Navigation.PushModalAsync(new QrWelcome(ref GuestInformation, ref wvZalreZa));
+				await Navigation.PushModalAsync(new QrWelcome(ref GuestInformation, ref wvMain));
 				Busy = false;
 			}
 
@@ -124,13 +124,13 @@ public partial class MainPage : ContentPage
 			// cancel web navigation
             e.Cancel = true;
             // save and load a PDF
-			documents.DownloadPdfFile(e.Url, wvZalreZa);
+			documents.DownloadPdfFile(e.Url, wvMain);
 		}
     }
 
     private void RedirectWebView(string url)
     {
-        wvZalreZa = new WebViewer { WidthRequest = App.Current.MainPage.Width, HeightRequest = App.Current.MainPage.Height, Source = url };
+        wvMain = new WebViewer { WidthRequest = App.Current.MainPage.Width, HeightRequest = App.Current.MainPage.Height, Source = url };
 
     }
 
@@ -164,7 +164,7 @@ public partial class MainPage : ContentPage
         if (!CrossMedia.Current.IsCameraAvailable || !CrossMedia.Current.IsTakePhotoSupported)
         {
 			// Use eval in order to set the id_docs_uploaded INPUT[id=id_image]value option to her original state
-            wvZalreZa.Eval("errorImage()");
+            wvMain.Eval("errorImage()");
 
             await DisplayAlert("No Camera available", "No Camera available", "OK");
             return;
@@ -200,13 +200,13 @@ public partial class MainPage : ContentPage
                 imgBytes = ms.ToArray();
             }
 
-            wvZalreZa.Eval("setImage('"+ Convert.ToBase64String(imgBytes)  + "')");
+            wvMain.Eval("setImage('"+ Convert.ToBase64String(imgBytes)  + "')");
 
 		}
         else
         {
             // Use eval in order to set the id_docs_uploaded INPUT[id=id_image]value option to her original state
-            wvZalreZa.Eval("errorImage()");
+            wvMain.Eval("errorImage()");
 		}
 
 
@@ -214,7 +214,7 @@ public partial class MainPage : ContentPage
 
     protected override bool OnBackButtonPressed()
     {
-         wvZalreZa.Eval("onBackKeyDown();");
+         wvMain.Eval("onBackKeyDown();");
         return true;
     } 
 }

@@ -70,10 +70,10 @@ namespace BelvoTro
 
         public async void cmdConfirm_Click(object sender, EventArgs e)
         {
-            bool viewDocumentAgain = await DisplayAlert("Confirmación", "¿Desea tomar una foto del Documento?", "Aceptar", "Cancelar");
+            bool takeDocumentPhoto = await DisplayAlert("Confirmación", "¿Desea tomar una foto del Documento?", "Aceptar", "Cancelar");
             List<string> lstScannedDocs = new List<string>();
 
-            if (viewDocumentAgain)
+            if (takeDocumentPhoto)
             {
                 LoaderSpinner.ShowLoading();
                 await TakePhotoAsync();

@@ -20,7 +20,7 @@ namespace BelvoTro.Tests
 
 			Device.LogIn("recepcion", "hotel123");
 			Assert.True(Phone.WaitFor(() => Phone.Top is MainPage page && !page.FindByName<AbsoluteLayout>("Loader_BackDrop").IsVisible));
-			var web = Phone.Run(() => Phone.Top.FindByName<Xamarin.Forms.WebView>("wvZalreZa"));
+			var web = Phone.Run(() => Phone.Top.FindByName<Xamarin.Forms.WebView>("wvMain"));
 			var browser = (WebViewRenderer)Phone.Renderers[web];
 			Assert.Equal(Device.Server + "/mobile.aspx", browser.Url);
 			Assert.True(browser.Control.Settings.JavaScriptEnabled);

@@ -26,7 +26,7 @@ namespace BelvoTro.Helpers.HttpRequests
             try
             {
                 // Encoded before the request is made so ContentLength matches the bytes written.
-                byte[] dataStream = System.Text.Encoding.UTF8.GetBytes(requestPayload);
+                byte[] payloadBytes = System.Text.Encoding.UTF8.GetBytes(requestPayload);
 
                 ServicePointManager.Expect100Continue = false;
                 System.Net.WebRequest.DefaultWebProxy = null;
@@ -36,7 +36,7 @@ namespace BelvoTro.Helpers.HttpRequests
                 // Timeout is in milliseconds: 20 s is 20000.
                 webRequest.Timeout = (int)TimeSpan.FromSeconds(20).TotalMilliseconds;
                 webRequest.Proxy = null;
-                webRequest.ContentLength = dataStream.Length;
+                webRequest.ContentLength = payloadBytes.Length;
                 webRequest.ContentType = contentType;
 
                 foreach(var s in headers)
@@ -49,7 +49,7 @@ namespace BelvoTro.Helpers.HttpRequests
                 {
                     using (Stream postStream = webRequest.GetRequestStream())
                     {
-                        postStream.Write(dataStream, 0, dataStream.Length);
+                        postStream.Write(payloadBytes, 0, payloadBytes.Length);
                     }
                 }
 
