@@ -31,9 +31,8 @@ public partial class App : Application
 		try
 		{
 			Page page = Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack.LastOrDefault();
-			if (page is QrScanPage)
+			if (page is QrScanPage qrScanPage)
 			{
-				QrScanPage qrScanPage = page as QrScanPage;
 				qrScanPage.InitScanner();
 			}
 		}

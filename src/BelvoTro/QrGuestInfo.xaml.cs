@@ -53,7 +53,7 @@ namespace BelvoTro
                 // name, 2 first name, 3 gender, 4 ID number, 6 birth date, 7 issue date. Index 0
                 // and 5 are not shown. Fewer than eight fields throws here and takes the
                 // invalid-code path.
-                string[] datosGuest = this.qrInfo.Split(Convert.ToChar("@"), StringSplitOptions.None);
+                string[] datosGuest = this.qrInfo.Split('@', StringSplitOptions.None);
                 lblLastName.Text = datosGuest[1];
                 lblFirstName.Text = datosGuest[2];
                 lblGender.Text = datosGuest[3];
@@ -137,8 +137,7 @@ namespace BelvoTro
 
         private async Task TakePhotoAsync()
         {
-            MemoryStream photoStream = new MemoryStream();
-            photoStream = await TakeCrossPlatfromPhotoAsync();
+            MemoryStream photoStream = await TakeCrossPlatfromPhotoAsync();
             // When the camera is cancelled the stream is empty and no confirmation page is shown,
             // so PhotoBytes keeps any earlier value.
             if (photoStream?.Length == 0)
@@ -193,9 +192,8 @@ namespace BelvoTro
 
         private async Task<MemoryStream> TakeAndroidPhotoAsync()
         {
-            ICustomCameraService cameraService = (DependencyService.Get<ICustomCameraService>());
-            var bytes = await cameraService.TakePhoto();
-            return bytes;
+            ICustomCameraService cameraService = DependencyService.Get<ICustomCameraService>();
+            return await cameraService.TakePhoto();
         }
 
         public async void cmdCancel_Click(object sender, EventArgs e)

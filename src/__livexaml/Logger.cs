@@ -10,9 +10,8 @@ namespace __livexaml
 		{
 			// Reflection-invoked failures carry the real cause inside, so its message is logged
 			// instead.
-			if (e is System.Reflection.TargetInvocationException)
+			if (e is System.Reflection.TargetInvocationException exception)
 			{
-				var exception = (System.Reflection.TargetInvocationException)e;
 				WriteLine(exception.InnerException.Message, sevirity);
 			}
 			else

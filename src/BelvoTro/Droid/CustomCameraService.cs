@@ -26,9 +26,7 @@ namespace BelvoTro.Droid
 		/// </summary>
 		public async Task<MemoryStream> TakePhoto()
 		{
-			var photoStream = await CustomAndroidCameraManager.TakePhotoAsync();
-
-			return photoStream;
+			return await CustomAndroidCameraManager.TakePhotoAsync();
 		}
 	}
 }

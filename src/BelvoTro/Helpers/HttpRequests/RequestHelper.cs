@@ -86,7 +86,7 @@ namespace BelvoTro.Helpers.HttpRequests
             }
             catch (Exception ex)
             {
-                r.Response = "**ERROR** " + Environment.NewLine + ex.Message.ToString();
+                r.Response = "**ERROR** " + Environment.NewLine + ex.Message;
 
             }
     
